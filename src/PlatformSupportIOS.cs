@@ -1,0 +1,34 @@
+using UnityEngine;
+public class PlatformSupportIOS : PlatformSupportDefault {
+
+  public PlatformSupportIOS() {
+  }
+
+  public override void Init() {
+    DebugOnly.Log("PLATFORM: IOS");
+
+    backend = new BackendSupportGS();
+    backend.RegisterSocialConnect(SocialConnectType.GSDEVICE, new SocialConnectGSDevice());
+
+    base.Init();
+    Application.targetFrameRate = 60;
+  }
+
+  public override string pushRegistrationId {
+    get { 
+      return null;
+    }
+  }
+
+  protected override void DoScheduleNotification(int deltatime, string titleTxt, string bodyTxt) {
+    IOSNotificationController.instance.ScheduleNotification(deltatime, bodyTxt, true, 0);
+  }
+
+  public override void RateApp(PlatformRatedAppEvent evt) {
+    IOSRateUsPopUp pop = IOSRateUsPopUp.Create(Localization.Format("RATE.Rate_Soak!", new object[] {}), Localization.Format("RATE.Please_Rate_Soak", new object[] {}), Localization.Format("RATE.Take_me_there", new object[] {}), Localization.Format("RATE.Later", new object[] {}), Localization.Format("RATE.No_thanks", new object[] {}));
+    pop.addEventListener("complete", (e) => {
+      evt((int)e.data == 2);
+      GameObject.Destroy(pop);
+    });
+  }
+}
