@@ -272,3 +272,35 @@ public class AnalyticsSupportGA : AnalyticsSupport
 		Application.RegisterLogCallback(null);
 	}
 }
+
+// DECLARATION ONLY (issue 3 fills it)
+public class AnalyticsSupportGS : AnalyticsSupport
+{
+	public void Connect(PlayerProfile profile) {}
+	public void NewEvent(string id, int value) {}
+	public void NewGame(BossData boss) {}
+	public void NewGameOver(BossData boss, GameTotals totals) {}
+	public void NewReward(PromoDef promo) {}
+	public void NewReward(string id, int coins) {}
+	public void NewIAPInitiated(IAPDef p, string orderid, string paymentMethod) {}
+	public void NewIAPCompleted(IAPDef p, string orderid, string paymentMethod, bool success) {}
+	public void NewPurchase(string id, int amount) {}
+	public void NewUse(string id) {}
+	public void Disconnect() {}
+}
+
+// DECLARATION ONLY (issue 3 fills it)
+public class AnalyticsSupportTalkingData : AnalyticsSupport
+{
+	public void Connect(PlayerProfile profile) {}
+	public void NewEvent(string id, int value) {}
+	public void NewGame(BossData boss) {}
+	public void NewGameOver(BossData boss, GameTotals totals) {}
+	public void NewReward(PromoDef promo) {}
+	public void NewReward(string id, int coins) {}
+	public void NewIAPInitiated(IAPDef p, string orderid, string paymentMethod) {}
+	public void NewIAPCompleted(IAPDef p, string orderid, string paymentMethod, bool success) {}
+	public void NewPurchase(string id, int amount) {}
+	public void NewUse(string id) {}
+	public void Disconnect() {}
+}

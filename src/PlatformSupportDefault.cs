@@ -50,7 +50,17 @@ public class PlatformSupportDefault : AnalyticsSupport, PlatformSupport {
     _settings.Add(new SettingController());
 
     _analytics.Add(new AnalyticsSupportTalkingData());
+    if (CurrentBuildTarget.supportsAdjust)
+      _analytics.Add(new AnalyticsSupportAdjust());
     _payment.Add(new PaymentSupportChinaMobile());
+    if (CurrentBuildTarget.supportsChinaTelecom)
+      _payment.Add(new PaymentSupportChinaTelecom());
+    if (CurrentBuildTarget.supportsUniPay)
+      _payment.Add(new PaymentSupportChinaUniPay());
+    if (CurrentBuildTarget.supportsGoogleIAP)
+      _payment.Add(new PaymentSupportGoogle());
+    if (CurrentBuildTarget.supportsIOS)
+      _payment.Add(new PaymentSupportIOS());
 
     backend.RegisterSocialConnect(SocialConnectType.WECHAT, new SocialConnectWeChat());
 

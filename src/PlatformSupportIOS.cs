@@ -11,6 +11,7 @@ public class PlatformSupportIOS : PlatformSupportDefault {
     backend.RegisterSocialConnect(SocialConnectType.GSDEVICE, new SocialConnectGSDevice());
 
     base.Init();
+    settings.Add(new SettingRestorePurchases());
     Application.targetFrameRate = 60;
   }
 

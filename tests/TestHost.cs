@@ -1,0 +1,15 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as the scene does, on an empty engine, with the stand-ins' settings.
+static class TestHost {
+  public static Game Start(string platform = null, string imsi = null) {
+    Engine.Reset();
+    Environment.SetEnvironmentVariable("UNITY_PLATFORM", platform);
+    Environment.SetEnvironmentVariable("ANDROID_IMSI", imsi);
+    return new GameObject("Game").AddComponent<Game>();
+  }
+}
