@@ -3,6 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
+// Reads what the run prints (the log callback is GA's once analytics connects)
 public class CarrierPaymentTests : IDisposable {
   TextWriter _console = Console.Out;
   StringWriter _out = new StringWriter();

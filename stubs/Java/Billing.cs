@@ -1,7 +1,5 @@
-// Stand-ins for the China carriers' billing SDKs, reached through the Unity bridge by Java name:
-// China Mobile's MM (mm.purchasesdk.Purchase), China Telecom's EgamePay and China Unicom's UniPay
-// (com.unicom.dcLoader.Utils). Each shows its pay dialog and answers on a later frame through its
-// listener: unpaid, unless a test has set CarrierBilling.pays.
+// Stand-ins for the China carriers' billing SDKs (China Mobile MM, China Telecom EgamePay, UniPay):
+// each shows its pay dialog and answers its listener on a later frame, unpaid unless a test set pays.
 using System;
 using UnityEngine;
 

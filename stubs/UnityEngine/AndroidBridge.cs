@@ -13,7 +13,7 @@ namespace UnityEngine {
 
   public class AndroidJavaObject : IDisposable {
     internal readonly Type type;
-    internal readonly object obj;
+    internal readonly object obj; // null for a class: its calls are static
 
     internal AndroidJavaObject(object javaObject) {
       obj = javaObject;
@@ -28,8 +28,8 @@ namespace UnityEngine {
 
     public T Call<T>(string method, params object[] args) { return (T)Wrap(Invoke(type, obj, method, Unwrap(args))); }
     public void Call(string method, params object[] args) { Call<object>(method, args); }
-    public T CallStatic<T>(string method, params object[] args) { return (T)Wrap(Invoke(type, null, method, Unwrap(args))); }
-    public void CallStatic(string method, params object[] args) { CallStatic<object>(method, args); }
+    public T CallStatic<T>(string method, params object[] args) { return Call<T>(method, args); }
+    public void CallStatic(string method, params object[] args) { Call<object>(method, args); }
     public T GetStatic<T>(string field) { return (T)Wrap(type.GetField(field).GetValue(null)); }
     public IntPtr GetRawClass() { return AndroidJNI.Handle(type); }
     public IntPtr GetRawObject() { return AndroidJNI.Handle(obj); }
@@ -78,11 +78,11 @@ namespace UnityEngine {
     }
 
     internal static IntPtr Handle(object o) {
-      return o == null ? IntPtr.Zero : GCHandle.ToIntPtr(GCHandle.Alloc(o));
+      return GCHandle.ToIntPtr(GCHandle.Alloc(o));
     }
 
     internal static object Target(IntPtr handle) {
-      return handle == IntPtr.Zero ? null : GCHandle.FromIntPtr(handle).Target;
+      return GCHandle.FromIntPtr(handle).Target;
     }
   }
 
