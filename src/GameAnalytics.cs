@@ -20,7 +20,7 @@ public class AnalyticsFPS : MonoBehaviour
 
 	private int _frameCountAvr = 0, _frameCountCrit = 0;
 	private float _lastUpdateAvr = 0, _lastUpdateCrit = 0;
-	private float _critFrames = 0;
+	private int _critFrames = 0;
 	
 	public void Start()
 	{
@@ -73,8 +73,7 @@ public class AnalyticsFPS : MonoBehaviour
 				Game.inst.platform.analytics.NewEvent("GA:AverageFPS", (int) avrFPS);
 		}
 		
-		// This holds the summed average frame time, in seconds, of each slow window. The int cast
-		// truncates, so a total under 1 is sent as 0 and then cleared.
+		// The number of slow windows since the last submit; sent, then cleared.
 		if (_critFrames > 0)
 		{
 			Game.inst.platform.analytics.NewEvent("GA:CriticalFPS", (int) _critFrames);
@@ -85,15 +84,15 @@ public class AnalyticsFPS : MonoBehaviour
 	public void TestCriticalFPS()
 	{
 		float deltaTime = Time.time - _lastUpdateCrit;
-		// Requiring at least one frame keeps the division below from dividing by zero.
+		// A window is tested once it holds at least one frame.
 		if (deltaTime >= 1.0 && _frameCountCrit > 0)
 		{
 			float frameRate = _frameCountCrit / deltaTime;
 
 			// Inclusive check: at a threshold of 20, a window of exactly 20 fps counts. Example:
-			// 15 frames in 1 s adds 1/15 ≈ 0.067.
+			// 15 frames in 1 s counts one slow window.
 			if (frameRate <= _CriticalThreshold)
-				_critFrames += deltaTime / _frameCountCrit;
+				_critFrames ++;
 
 			_lastUpdateCrit = Time.time;
 			_frameCountCrit = 0;
@@ -129,6 +128,7 @@ public class AnalyticsSupportAdjust : AnalyticsSupport
 
 	public void NewEvent(string id, int value = 0)
 	{
+		Adjust.trackEvent(id);
 	}
 
 	public void NewGame(BossData boss)
@@ -273,34 +273,132 @@ public class AnalyticsSupportGA : AnalyticsSupport
 	}
 }
 
-// DECLARATION ONLY (issue 3 fills it)
 public class AnalyticsSupportGS : AnalyticsSupport
 {
-	public void Connect(PlayerProfile profile) {}
-	public void NewEvent(string id, int value) {}
-	public void NewGame(BossData boss) {}
-	public void NewGameOver(BossData boss, GameTotals totals) {}
-	public void NewReward(PromoDef promo) {}
-	public void NewReward(string id, int coins) {}
-	public void NewIAPInitiated(IAPDef p, string orderid, string paymentMethod) {}
-	public void NewIAPCompleted(IAPDef p, string orderid, string paymentMethod, bool success) {}
-	public void NewPurchase(string id, int amount) {}
-	public void NewUse(string id) {}
-	public void Disconnect() {}
+	// The GameSparks backend signs the player in.
+	public void Connect(PlayerProfile profile)
+	{
+	}
+
+	public void NewEvent(string id, int value)
+	{
+	}
+
+	public void NewGame(BossData boss)
+	{
+		Log("GAME_START").SetEventAttribute("BOSS", boss.id).Send(null);
+	}
+
+	public void NewGameOver(BossData boss, GameTotals totals)
+	{
+		Log("GAME_OVER").SetEventAttribute("BOSS", boss.id)
+			.SetEventAttribute("THROWS", totals.throws)
+			.SetEventAttribute("WATER_USED", totals.waterUsed)
+			.SetEventAttribute("KILLS", totals.killedEnemies)
+			.SetEventAttribute("COINS", totals.pickedCoins)
+			.SetEventAttribute("JUMPS", totals.jumps)
+			.SetEventAttribute("SCORE", totals.score)
+			.SetEventAttribute("DISTANCE", (long) totals.coveredDistance)
+			.Send(null);
+	}
+
+	public void NewReward(PromoDef promo)
+	{
+		Log("REWARD").SetEventAttribute("ID", promo.id).SetEventAttribute("CURRENCY", promo.currency.ToString()).SetEventAttribute("AMOUNT", promo.amount).Send(null);
+	}
+
+	public void NewReward(string id, int coins)
+	{
+		NewReward(new PromoDef { id = id, amount = coins });
+	}
+
+	public void NewIAPInitiated(IAPDef p, string orderid, string paymentMethod)
+	{
+		Log("IAP_INITIATED").SetEventAttribute("ITEM", p.id).SetEventAttribute("ORDER", orderid).SetEventAttribute("METHOD", paymentMethod).Send(null);
+	}
+
+	public void NewIAPCompleted(IAPDef p, string orderid, string paymentMethod, bool success)
+	{
+		Log(success ? "IAP_COMPLETED" : "IAP_FAILED").SetEventAttribute("ITEM", p != null ? p.id : "(noproduct)").SetEventAttribute("ORDER", orderid).Send(null);
+	}
+
+	public void NewPurchase(string id, int amount)
+	{
+		Log("PURCHASE").SetEventAttribute("ITEM", id).SetEventAttribute("AMOUNT", amount).Send(null);
+	}
+
+	public void NewUse(string id)
+	{
+		Log("USE").SetEventAttribute("ITEM", id).Send(null);
+	}
+
+	public void Disconnect()
+	{
+	}
+
+	private static LogEventRequest Log(string eventKey)
+	{
+		return new LogEventRequest().SetEventKey(eventKey);
+	}
 }
 
-// DECLARATION ONLY (issue 3 fills it)
 public class AnalyticsSupportTalkingData : AnalyticsSupport
 {
-	public void Connect(PlayerProfile profile) {}
-	public void NewEvent(string id, int value) {}
-	public void NewGame(BossData boss) {}
-	public void NewGameOver(BossData boss, GameTotals totals) {}
-	public void NewReward(PromoDef promo) {}
-	public void NewReward(string id, int coins) {}
-	public void NewIAPInitiated(IAPDef p, string orderid, string paymentMethod) {}
-	public void NewIAPCompleted(IAPDef p, string orderid, string paymentMethod, bool success) {}
-	public void NewPurchase(string id, int amount) {}
-	public void NewUse(string id) {}
-	public void Disconnect() {}
+	public void Connect(PlayerProfile profile)
+	{
+		TalkingData.OnStart("YOUR_TALKINGDATA_APP_ID", CurrentBuildTarget.channelId);
+		TalkingData.SetAccount(profile.id);
+	}
+
+	public void NewEvent(string id, int value)
+	{
+	}
+
+	public void NewGame(BossData boss)
+	{
+		TalkingData.OnEvent("game_start", new Hashtable { { "boss", boss.id } });
+	}
+
+	public void NewGameOver(BossData boss, GameTotals totals)
+	{
+		TalkingData.OnEvent("game_over", new Hashtable {
+			{ "boss", boss.id }, { "throws", totals.throws }, { "water_used", totals.waterUsed },
+			{ "kills", totals.killedEnemies }, { "coins", totals.pickedCoins }, { "jumps", totals.jumps },
+			{ "score", totals.score }, { "distance", totals.coveredDistance } });
+	}
+
+	public void NewReward(PromoDef promo)
+	{
+		TalkingData.OnEvent("reward", new Hashtable { { "id", promo.id }, { "currency", promo.currency }, { "amount", promo.amount } });
+	}
+
+	public void NewReward(string id, int coins)
+	{
+		NewReward(new PromoDef { id = id, amount = coins });
+	}
+
+	public void NewIAPInitiated(IAPDef p, string orderid, string paymentMethod)
+	{
+		TalkingData.OnEvent("iap_initiated", new Hashtable { { "item", p.id }, { "order", orderid }, { "method", paymentMethod } });
+	}
+
+	public void NewIAPCompleted(IAPDef p, string orderid, string paymentMethod, bool success)
+	{
+		TalkingData.OnEvent(success ? "iap_completed" : "iap_failed", new Hashtable { { "item", p != null ? p.id : "(noproduct)" }, { "order", orderid } });
+	}
+
+	public void NewPurchase(string id, int amount)
+	{
+		TalkingData.OnEvent("purchase", new Hashtable { { "item", id }, { "amount", amount } });
+	}
+
+	public void NewUse(string id)
+	{
+		TalkingData.OnEvent("use", new Hashtable { { "item", id } });
+	}
+
+	public void Disconnect()
+	{
+		TalkingData.OnEnd();
+	}
 }
