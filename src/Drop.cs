@@ -1,4 +1,3 @@
-// DECLARATION ONLY (issue 7 fills it)
 using UnityEngine;
 
 public class Drop : MonoBehaviour {
@@ -6,4 +5,14 @@ public class Drop : MonoBehaviour {
   public float timeToDie;
   public float _lifeTime;
   public bool isPuddle;
+
+  void Awake() {
+    gameObject.AddComponent<Rigidbody>();
+    gameObject.AddComponent<SphereCollider>();
+  }
+
+  // It has reached the floor: a puddle until timeToDie.
+  void OnCollisionEnter() {
+    isPuddle = true;
+  }
 }
