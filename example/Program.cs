@@ -30,8 +30,7 @@ ShowJet();
 Engine.Quit();
 
 void ShowJet() {
-  int[] tris = cannon.GetComponent<MeshFilter>().mesh.triangles;
-  Console.WriteLine("WaterCannon at " + Time.time.ToString("F1") + " s: " + jet.drops.Count(d => d.timeToDie > Time.time && !d.isPuddle)
-    + " drops in the air, " + jet.drops.Count(d => d.timeToDie > Time.time && d.isPuddle) + " puddles, a mesh of "
-    + Enumerable.Range(0, tris.Length / 3).Count(t => tris[3 * t] != tris[3 * t + 1]) + " triangles");
+  int live = jet.drops.Count(d => d.timeToDie > Time.time), puddles = jet.drops.Count(d => d.timeToDie > Time.time && d.isPuddle);
+  int tris = cannon.GetComponent<MeshFilter>().mesh.triangles.Chunk(3).Count(t => t[0] != t[1]);
+  Console.WriteLine($"WaterCannon at {Time.time:F1} s: {live - puddles} drops in the air, {puddles} puddles, a mesh of {tris} triangles");
 }
