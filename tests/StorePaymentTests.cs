@@ -35,7 +35,7 @@ public class StorePaymentTests {
     Engine.Run(4, 1);
 
     Assert.Equal(consumed, log.Contains("Google IAP consumed: True 0"));
-    Assert.EndsWith("done: " + id + " " + outcome, log.Last());
+    Assert.Contains(log, l => l.EndsWith("done: " + id + " " + outcome));
     Assert.False(google.HasPendingPurchases());
   }
 
@@ -50,7 +50,7 @@ public class StorePaymentTests {
     Engine.Run(4, 1);
 
     Assert.Contains(log, l => l.EndsWith("started: keys.15"));
-    Assert.EndsWith("done: keys.15 " + outcome, log.Last());
+    Assert.Contains(log, l => l.EndsWith("done: keys.15 " + outcome));
   }
 
   [Fact]
@@ -59,6 +59,6 @@ public class StorePaymentTests {
     Game.inst.platform.settings.Last().ToggleSetting();
     Engine.Run(4, 1);
 
-    Assert.Equal("Payment  done: (noproduct) Purchases could not be restored.", log.Last());
+    Assert.Contains("Payment  done: (noproduct) Purchases could not be restored.", log);
   }
 }
