@@ -1,15 +1,25 @@
-using System.Collections.Generic;
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class StorePaymentTests {
+// Reads what the run prints (the log callback is GA's once analytics connects)
+public class StorePaymentTests : IDisposable {
   const string Failed = "The purchase did not go through.";
-  readonly List<string> log = new();
+  TextWriter _console = Console.Out;
+  StringWriter _out = new StringWriter();
 
-  T Start<T>(string platform) where T : PaymentSupport, new() {
+  public StorePaymentTests() {
+    Console.SetOut(_out);
+  }
+
+  public void Dispose() {
+    Console.SetOut(_console);
+  }
+
+  static T Start<T>(string platform) where T : PaymentSupport, new() {
     TestHost.Start(platform);
-    Application.RegisterLogCallback((line, _, _) => log.Add(line));
     T store = new T();
     Game.inst.platform.payment.Add(store);
     Game.inst.platform.payment.Init();
@@ -34,8 +44,8 @@ public class StorePaymentTests {
     Assert.True(google.HasPendingPurchases());
     Engine.Run(4, 1);
 
-    Assert.Equal(consumed, log.Contains("Google IAP consumed: True 0"));
-    Assert.Contains(log, l => l.EndsWith("done: " + id + " " + outcome));
+    Assert.Equal(consumed, _out.ToString().Contains("Google IAP consumed: True 0"));
+    Assert.Contains("done: " + id + " " + outcome, _out.ToString());
     Assert.False(google.HasPendingPurchases());
   }
 
@@ -49,8 +59,8 @@ public class StorePaymentTests {
     Buy("keys.15");
     Engine.Run(4, 1);
 
-    Assert.Contains(log, l => l.EndsWith("started: keys.15"));
-    Assert.Contains(log, l => l.EndsWith("done: keys.15 " + outcome));
+    Assert.Contains("started: keys.15", _out.ToString());
+    Assert.Contains("done: keys.15 " + outcome, _out.ToString());
   }
 
   [Fact]
@@ -59,6 +69,6 @@ public class StorePaymentTests {
     Game.inst.platform.settings.Last().ToggleSetting();
     Engine.Run(4, 1);
 
-    Assert.Contains("Payment  done: (noproduct) Purchases could not be restored.", log);
+    Assert.Contains("Payment  done: (noproduct) Purchases could not be restored.", _out.ToString());
   }
 }
