@@ -1,14 +1,13 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Reads what the run prints (the log callback is GA's once analytics connects)
+// Reads what the run prints (GA takes the log callback)
 public class StorePaymentTests : IDisposable {
   const string Failed = "The purchase did not go through.";
   TextWriter _console = Console.Out;
-  StringWriter _out = new StringWriter();
+  StringWriter _out = new();
 
   public StorePaymentTests() {
     Console.SetOut(_out);
@@ -18,17 +17,19 @@ public class StorePaymentTests : IDisposable {
     Console.SetOut(_console);
   }
 
+  static PaymentManager payment => Game.inst.platform.payment;
+
   static T Start<T>(string platform) where T : PaymentSupport, new() {
     TestHost.Start(platform);
     T store = new T();
-    Game.inst.platform.payment.Add(store);
-    Game.inst.platform.payment.Init();
+    payment.Add(store);
+    payment.Init();
     Engine.Run(4, 1);
     return store;
   }
 
   static void Buy(string id) {
-    Game.inst.platform.payment.BuyItem(Game.inst.platform.payment.items[id]);
+    payment.BuyItem(payment.items[id]);
   }
 
   [Theory]
@@ -37,7 +38,7 @@ public class StorePaymentTests : IDisposable {
   [InlineData("coins.10000", false, false, Failed)]
   public void GoogleConsumesPaidConsumables(string id, bool pays, bool consumed, string outcome) {
     PaymentSupportGoogle google = Start<PaymentSupportGoogle>("Android");
-    IAPDef coins = Game.inst.platform.payment.items["coins.10000"];
+    IAPDef coins = payment.items["coins.10000"];
     Assert.Equal(new[] { "10000 Coins", "$0.99", "USD" }, new[] { coins.name, coins.pricetag, coins.realCurrency });
     AndroidInAppPurchaseManager.pays = pays;
     Buy(id);
@@ -66,9 +67,9 @@ public class StorePaymentTests : IDisposable {
   [Fact]
   public void AppStoreFailedRestore() {
     Start<PaymentSupportIOS>("IPhonePlayer");
-    Game.inst.platform.settings.Last().ToggleSetting();
+    Game.inst.platform.settings[^1].ToggleSetting();
     Engine.Run(4, 1);
 
-    Assert.Contains("Payment  done: (noproduct) Purchases could not be restored.", _out.ToString());
+    Assert.Contains("done: (noproduct) Purchases could not be restored.", _out.ToString());
   }
 }

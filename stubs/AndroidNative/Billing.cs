@@ -48,9 +48,9 @@ public class AndroidInAppPurchaseManager {
     };
   }
 
-  // Play's codes: 0 OK, 1 user canceled, 8 item not owned
-  static void Answer(Func<Action<BillingResult>> action, int response, GooglePurchase purchase = null) {
-    Engine.Later(() => action()?.Invoke(new BillingResult { isSuccess = response == 0, response = response, purchase = purchase }));
+  // Play's codes: 0 OK, 1 canceled, 8 not owned
+  static void Answer(Action<BillingResult> action, int response, GooglePurchase purchase = null) {
+    Engine.Later(() => action?.Invoke(new BillingResult { isSuccess = response == 0, response = response, purchase = purchase }));
   }
 
   public void addProduct(string sku) {
@@ -58,7 +58,7 @@ public class AndroidInAppPurchaseManager {
   }
 
   public void loadStore(string key) {
-    Answer(() => ActionBillingSetupFinished, 0);
+    Answer(ActionBillingSetupFinished, 0);
   }
 
   public void retrieveProducDetails() {
@@ -68,19 +68,19 @@ public class AndroidInAppPurchaseManager {
     foreach (string[] f in StoreListing.products)
       if (_skus.Contains(f[0]))
         inventory.products.Add(new GoogleProductTemplate { SKU = f[0], title = f[1] + " (" + app + ")", price = f[2], priceCurrencyCode = "USD", description = f[3] });
-    Answer(() => ActionRetrieveProducsFinished, 0);
+    Answer(ActionRetrieveProducsFinished, 0);
   }
 
   public void purchase(string sku) {
     GoogleProductTemplate p = inventory.products.Find(x => x.SKU == sku);
     Console.WriteLine("Google Play: buy {0} for {1}? {2}", p.title, p.price, pays ? "Buy" : "Cancel");
-    GooglePurchase bought = new GooglePurchase { SKU = sku, orderId = pays ? "GPA." + sku + "." + Time.frameCount : null };
+    GooglePurchase bought = new GooglePurchase { SKU = sku, orderId = pays ? "GPA." + Time.frameCount : null };
     if (pays) _owned[sku] = bought;
-    Answer(() => ActionProductPurchased, pays ? 0 : 1, bought);
+    Answer(ActionProductPurchased, pays ? 0 : 1, bought);
   }
 
   public void consume(string sku) {
     GooglePurchase bought;
-    Answer(() => ActionProductConsumed, _owned.Remove(sku, out bought) ? 0 : 8, bought ?? new GooglePurchase { SKU = sku });
+    Answer(ActionProductConsumed, _owned.Remove(sku, out bought) ? 0 : 8, bought ?? new GooglePurchase { SKU = sku });
   }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the iOS native plugin's App Store payments: answers on a later frame from
-// StoreListing; the user cancels unless a test sets pays (forgedReceipt: with a receipt the
-// store did not issue). The receipt check is answered here; no URL is called.
+// StoreListing; the user cancels unless a test sets pays (forgedReceipt: the store did not
+// issue the receipt). The receipt check is answered here; no URL is called.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
