@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using GA;
 using UnityEngine;
 using Xunit;
 
@@ -47,6 +48,7 @@ public class CarrierPaymentTests : IDisposable {
 
     Assert.Contains("MM pay dialog: pay code 30000878109706 x1", _out.ToString());
     Assert.Matches(@"Payment (.+) started: coins.10000\n(?s:.*)Payment \1 done: coins.10000 Purchase failed", _out.ToString());
+    Assert.Contains("GA_Purchase amount=1 currency=3 RMB event_id=appstore:failed:ChinaMobile:coins.10000", GA_Queue.queue);
   }
 
   [Theory]
