@@ -50,8 +50,7 @@ namespace GameSparks.Core {
         resp.Errors = "NOT_CONNECTED";
       } else if (resp is AuthenticationResponse auth) {
         string login = data.ContainsKey("deviceId") ? "device:" + data["deviceId"] : "wechat:" + data["accessToken"];
-        auth.NewPlayer = !players.ContainsKey(login);
-        if (auth.NewPlayer) players[login] = "player-" + (players.Count + 1);
+        if (!players.ContainsKey(login)) players[login] = "player-" + (players.Count + 1);
         auth.UserId = signedIn = players[login];
       } else if (signedIn == null) {
         resp.Errors = "NOT_AUTHORIZED";
@@ -72,7 +71,6 @@ namespace GameSparks.Api.Responses {
 
   public class AuthenticationResponse : GSResponse {
     public string UserId;
-    public bool NewPlayer;
   }
 
   public class LogEventResponse : GSResponse {

@@ -25,8 +25,6 @@ namespace UnityEngine {
     public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
     public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
     public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-
-    public override string ToString() { return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z); }
   }
 
   public struct Quaternion {
@@ -55,8 +53,6 @@ namespace UnityEngine {
       Quaternion r = q * new Quaternion(v.x, v.y, v.z, 0) * new Quaternion(-q.x, -q.y, -q.z, q.w);
       return new Vector3(r.x, r.y, r.z);
     }
-
-    public override string ToString() { return string.Format("({0:F3}, {1:F3}, {2:F3}, {3:F3})", x, y, z, w); }
   }
 
   public static class Mathf {
