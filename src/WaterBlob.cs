@@ -94,7 +94,7 @@ public class WaterBlob : MonoBehaviour {
 						int nextI = ((i+1)%drops.Length);
 						Drop dN = drops[nextI];
 						if(dN) {
-							if(dN.timeToDie <= Time.time || dN.isPuddle) dN = null;
+							if(dN.timeToDie <= Time.time || dN.isPuddle || dN.shooter != source) dN = null;
 						}
 						if(prevD) {
 							if(prevD.timeToDie <= Time.time || prevD.isPuddle) prevD = null;

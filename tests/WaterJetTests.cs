@@ -34,14 +34,16 @@ public class WaterJetTests {
     Assert.True(mesh.normals[0].y > 0.99f);
   }
 
+  // The own drop left is capped at both ends whether the other drop comes before or after it.
   [Theory]
-  [InlineData(true)]
-  [InlineData(false)]
-  public void ADropOfAnotherCannonOrAnExpiredDropIsLeftOut(bool ofAnotherCannon) {
+  [InlineData(0, true)]
+  [InlineData(1, true)]
+  [InlineData(0, false)]
+  public void ADropOfAnotherCannonOrAnExpiredDropIsLeftOut(int index, bool ofAnotherCannon) {
     WaterCannon cannon = Fire(2);
-    Drop first = cannon.drops[0];
-    if (ofAnotherCannon) first.shooter = new GameObject("Other").AddComponent<WaterCannon>();
-    else first.timeToDie = Time.time;
+    Drop drop = cannon.drops[index];
+    if (ofAnotherCannon) drop.shooter = new GameObject("Other").AddComponent<WaterCannon>();
+    else drop.timeToDie = Time.time;
 
     Engine.Frame(0.1f);
     Assert.Equal(6 + 6, Triangles(cannon).Length);
