@@ -1,22 +1,10 @@
 using System;
-using System.IO;
 using GA;
 using UnityEngine;
 using Xunit;
 
 // Reads what the run prints (the log callback is GA's once analytics connects)
-public class CarrierPaymentTests : IDisposable {
-  TextWriter _console = Console.Out;
-  StringWriter _out = new StringWriter();
-
-  public CarrierPaymentTests() {
-    Console.SetOut(_out);
-  }
-
-  public void Dispose() {
-    Console.SetOut(_console);
-  }
-
+public class CarrierPaymentTests : PrintedOutput {
   static PaymentManager Payments(Type provider) {
     PaymentManager payments = new PaymentManager();
     payments.Add((PaymentSupport)Activator.CreateInstance(provider));

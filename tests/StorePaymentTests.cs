@@ -1,21 +1,9 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 // Reads what the run prints (GA takes the log callback)
-public class StorePaymentTests : IDisposable {
+public class StorePaymentTests : PrintedOutput {
   const string Failed = "The purchase did not go through.";
-  TextWriter _console = Console.Out;
-  StringWriter _out = new();
-
-  public StorePaymentTests() {
-    Console.SetOut(_out);
-  }
-
-  public void Dispose() {
-    Console.SetOut(_console);
-  }
 
   static PaymentManager payment => Game.inst.platform.payment;
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -11,5 +12,19 @@ static class TestHost {
     Environment.SetEnvironmentVariable("UNITY_PLATFORM", platform);
     Environment.SetEnvironmentVariable("ANDROID_IMSI", imsi);
     return new GameObject("Game").AddComponent<Game>();
+  }
+}
+
+// A test class that reads what its run prints.
+public abstract class PrintedOutput : IDisposable {
+  readonly TextWriter _console = Console.Out;
+  protected readonly StringWriter _out = new StringWriter();
+
+  protected PrintedOutput() {
+    Console.SetOut(_out);
+  }
+
+  public void Dispose() {
+    Console.SetOut(_console);
   }
 }

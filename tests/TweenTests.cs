@@ -1,9 +1,8 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class TweenTests {
+public class TweenTests : PrintedOutput {
   static void RunTo(float time) {
     while (Time.time < time - 0.01f) Engine.Frame(0.05f);
   }
@@ -45,13 +44,9 @@ public class TweenTests {
     Assert.StartsWith("iTween can spin", GUILayout.rows[0]);
     Assert.EndsWith("examples visit:  [http://itween.pixelplacement.com]", GUILayout.rows[1]);
 
-    TextWriter console = Console.Out;
-    StringWriter output = new StringWriter();
-    Console.SetOut(output);
     GUILayout.Click("http://itween.pixelplacement.com");
     Engine.Frame(0.05f);
     Engine.Frame(0.05f);
-    Console.SetOut(console);
-    Assert.Equal("OpenURL: http://itween.pixelplacement.com (nothing is opened)" + Environment.NewLine, output.ToString());
+    Assert.Equal("OpenURL: http://itween.pixelplacement.com (nothing is opened)" + Environment.NewLine, _out.ToString());
   }
 }

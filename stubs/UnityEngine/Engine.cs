@@ -216,7 +216,6 @@ namespace UnityEngine {
 
   public static class Debug {
     public static void Log(object message) { Application.Log(message, LogType.Log); }
-    public static void LogError(object message) { Application.Log(message, LogType.Error); }
   }
 
   public static class SystemInfo {
