@@ -9,11 +9,11 @@ internal static class AndroidActivity {
     get {
       if (_activity == null) {
         int ignore = AndroidJNI.AttachCurrentThread();
-        DebugOnly.Format("Attach thread {0}", new object[] { ignore });
+        DebugOnly.Format("Attach thread {0}", ignore);
         AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        DebugOnly.Format("Player Class : {0}", new object[] { up });
+        DebugOnly.Format("Player Class : {0}", up);
         _activity = up.GetStatic<AndroidJavaObject>("currentActivity");
-        DebugOnly.Format("Activity : {0}", new object[] { _activity });
+        DebugOnly.Format("Activity : {0}", _activity);
       }
       return _activity;
     }
@@ -24,7 +24,7 @@ internal static class AndroidActivity {
   }
 
   public static AndroidJavaObject DictionaryToMap(Dictionary<string, string> dictionary) {
-      AndroidJavaObject map = new AndroidJavaObject("java.util.HashMap", new object[0]);
+      AndroidJavaObject map = new AndroidJavaObject("java.util.HashMap");
 
       IntPtr putMethod = AndroidJNIHelper.GetMethodID(map.GetRawClass(), "put", "(Ljava/lang/Object;Ljava/lang/Object;)Ljava/lang/Object;");
       var args = new object[2];

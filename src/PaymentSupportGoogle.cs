@@ -22,7 +22,7 @@ public class PaymentSupportGoogle : PaymentSupport {
 // If it is not, the in-app billing service will give the user a 3 day refund period; after the refund period passes, if the purchase is not processed,
 // the purchase will be automatically consumed so that the user can make additional purchases
     AndroidInAppPurchaseManager.ActionProductPurchased += (obj) => {
-      DebugOnly.Format("Google IAP purchased: {0} {1}", new object[] { obj.isSuccess, obj.response.ToString() });
+      DebugOnly.Format("Google IAP purchased: {0} {1}", obj.isSuccess, obj.response.ToString());
       IAPDef prod = _items[obj.purchase.SKU];
       if (obj.isSuccess) {
 				_onStart(this, prod, obj.purchase.orderId);
@@ -38,7 +38,7 @@ public class PaymentSupportGoogle : PaymentSupport {
 
 // consume occurs after
     AndroidInAppPurchaseManager.ActionProductConsumed += (obj) => {
-      DebugOnly.Format("Google IAP consumed: {0} {1}", new object[] { obj.isSuccess, obj.response.ToString() });
+      DebugOnly.Format("Google IAP consumed: {0} {1}", obj.isSuccess, obj.response.ToString());
       IAPDef prod = _items[obj.purchase.SKU];
       if (obj.isSuccess) {
         CallOnDone(this, prod, obj.purchase.orderId, null);
@@ -63,11 +63,11 @@ public class PaymentSupportGoogle : PaymentSupport {
 
   public void RefreshProductList(Dictionary<string, IAPDef> orgitems, PaymentItemsUpdatedEvent onDone) {
     AndroidInAppPurchaseManager.ActionBillingSetupFinished = (result_init) => {
-      DebugOnly.Format("Google IAP init: {0} {1}", new object[] { result_init.isSuccess, result_init.response.ToString() });
+      DebugOnly.Format("Google IAP init: {0} {1}", result_init.isSuccess, result_init.response.ToString());
 
       if (result_init.isSuccess) {
         AndroidInAppPurchaseManager.ActionRetrieveProducsFinished = (result_retrieve) => {
-          DebugOnly.Format("Products retrieved: {0} - {1} {2} {3}", new object[] { result_retrieve.isSuccess, AndroidInAppPurchaseManager.instance.inventory.products.Count, result_retrieve.response.ToString(), result_retrieve.message });
+          DebugOnly.Format("Products retrieved: {0} - {1} {2} {3}", result_retrieve.isSuccess, AndroidInAppPurchaseManager.instance.inventory.products.Count, result_retrieve.response.ToString(), result_retrieve.message);
 
           if (result_retrieve.isSuccess) {
             foreach(GoogleProductTemplate gp in AndroidInAppPurchaseManager.instance.inventory.products) {
@@ -81,14 +81,14 @@ public class PaymentSupportGoogle : PaymentSupport {
               prod.costOther = 0;
               prod.id = gp.SKU;
               prod.sku = gp.SKU;
-              prod.name = Localization.Format(gp.title, new object[] {});
+              prod.name = Localization.Format(gp.title);
               if (prod.name.EndsWith(" (SOAK)"))
                 prod.name = prod.name.Substring(0, prod.name.Length - 7);
 
               prod.pricetag = gp.price;
               prod.realCurrency = gp.priceCurrencyCode;
 
-              prod.description = Localization.Format(gp.description, new object[] {});
+              prod.description = Localization.Format(gp.description);
             }
             _items = orgitems;
             onDone(_items);
@@ -104,13 +104,13 @@ public class PaymentSupportGoogle : PaymentSupport {
       AndroidInAppPurchaseManager.ActionBillingSetupFinished = (a) => {};
     };
 
-    DebugOnly.Format("Google Products Add!", new object[] {});
+    DebugOnly.Format("Google Products Add!");
     foreach (IAPDef p in orgitems.Values) {
-      DebugOnly.Format("Adding product {0}", new object[] { p.id });
+      DebugOnly.Format("Adding product {0}", p.id);
       AndroidInAppPurchaseManager.instance.addProduct(p.id);
     }
 
-    DebugOnly.Format("Google Store Load!", new object[] {});
+    DebugOnly.Format("Google Store Load!");
     AndroidInAppPurchaseManager.instance.loadStore(KEY);
   }
 

@@ -58,7 +58,7 @@ public class PaymentSupportIOS : PaymentSupport {
     }
 
     IOSInAppPurchaseManager.instance.OnStoreKitInitComplete = (res) => {
-      DebugOnly.Format("IOS Store Initialized - updating {0} products", new object[] { IOSInAppPurchaseManager.instance.products.Count });
+      DebugOnly.Format("IOS Store Initialized - updating {0} products", IOSInAppPurchaseManager.instance.products.Count);
 
       List<IOSProductTemplate> apple_ios_list = IOSInAppPurchaseManager.instance.products;
       foreach (IOSProductTemplate p in apple_ios_list) {
@@ -71,12 +71,12 @@ public class PaymentSupportIOS : PaymentSupport {
         prod.costFirst = 0;
         prod.costOther = 0;
         prod.id = p.id;
-        prod.name = Localization.Format(p.title, new object[] { });
+        prod.name = Localization.Format(p.title);
 
         prod.pricetag = p.localizedPrice;
         prod.realCurrency = p.currencyCode;
 
-        prod.description = Localization.Format(p.description, new object[] { });
+        prod.description = Localization.Format(p.description);
       }
       _items = items;
       IOSInAppPurchaseManager.instance.OnStoreKitInitComplete = (a) => {};

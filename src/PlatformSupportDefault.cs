@@ -21,12 +21,12 @@ public class PlatformSupportDefault : AnalyticsSupport, PlatformSupport {
     long caldate = (long)JulianDate.daysOnly(calctime);
 
     if (!Game.inst.playerData.HasScheduledNotification(caldate)) {
-      DebugOnly.Format("Setting notification for day {0}", new object[] { caldate });
+      DebugOnly.Format("Setting notification for day {0}", caldate);
 
       Game.inst.playerData.SetHasScheduledNotification(caldate);
-      DoScheduleNotification(deltaseconds, Localization.Format(titleId, new object[] {}), Localization.Format(textId, new object[] {}));
+      DoScheduleNotification(deltaseconds, Localization.Format(titleId), Localization.Format(textId));
     } else {
-      DebugOnly.Format("Not setting notification for day {0} - already set", new object[] { caldate });
+      DebugOnly.Format("Not setting notification for day {0} - already set", caldate);
     }
   }
   protected virtual void DoScheduleNotification(int deltaseconds, string titleTxt, string bodyTxt) {

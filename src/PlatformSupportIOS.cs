@@ -26,7 +26,7 @@ public class PlatformSupportIOS : PlatformSupportDefault {
   }
 
   public override void RateApp(PlatformRatedAppEvent evt) {
-    IOSRateUsPopUp pop = IOSRateUsPopUp.Create(Localization.Format("RATE.Rate_Soak!", new object[] {}), Localization.Format("RATE.Please_Rate_Soak", new object[] {}), Localization.Format("RATE.Take_me_there", new object[] {}), Localization.Format("RATE.Later", new object[] {}), Localization.Format("RATE.No_thanks", new object[] {}));
+    IOSRateUsPopUp pop = IOSRateUsPopUp.Create(Localization.Format("RATE.Rate_Soak!"), Localization.Format("RATE.Please_Rate_Soak"), Localization.Format("RATE.Take_me_there"), Localization.Format("RATE.Later"), Localization.Format("RATE.No_thanks"));
     pop.addEventListener("complete", (e) => {
       evt((int)e.data == 2);
       GameObject.Destroy(pop);
