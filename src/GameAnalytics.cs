@@ -66,7 +66,7 @@ public class AnalyticsFPS : MonoBehaviour
 		// frames over 10 s reports 30.
 		if (deltaTime > 1.0f)
 		{
-			float avrFPS = (float) _frameCountAvr / deltaTime;
+			float avrFPS = _frameCountAvr / deltaTime;
 			_lastUpdateAvr = Time.time;
 			_frameCountAvr = 0;
 			if (avrFPS > 0)
@@ -76,7 +76,7 @@ public class AnalyticsFPS : MonoBehaviour
 		// The number of slow windows since the last submit; sent, then cleared.
 		if (_critFrames > 0)
 		{
-			Game.inst.platform.analytics.NewEvent("GA:CriticalFPS", (int) _critFrames);
+			Game.inst.platform.analytics.NewEvent("GA:CriticalFPS", _critFrames);
 			_critFrames = 0;
 		}
 	}
@@ -202,7 +202,7 @@ public class AnalyticsSupportGA : AnalyticsSupport
 	
 	public void NewEvent(string id, int value)
 	{
-		GA.API.Design.NewEvent(id, (float) value);
+		GA.API.Design.NewEvent(id, value);
 	}
 
 	public void NewGame(BossData boss)
@@ -215,23 +215,23 @@ public class AnalyticsSupportGA : AnalyticsSupport
 		var evt_go = "game_over:" + boss.id;
 
 		GA.API.Design.NewEvent(evt_go);
-		GA.API.Design.NewEvent(evt_go + ":throws", (float) totals.throws);
-		GA.API.Design.NewEvent(evt_go + ":water_used", (float) totals.waterUsed);
-		GA.API.Design.NewEvent(evt_go + ":kills", (float) totals.killedEnemies);
-		GA.API.Design.NewEvent(evt_go + ":coins", (float) totals.pickedCoins);
-		GA.API.Design.NewEvent(evt_go + ":jumps", (float) totals.jumps);
-		GA.API.Design.NewEvent(evt_go + ":score", (float) totals.score);
-		GA.API.Design.NewEvent(evt_go + ":distance", (float) totals.coveredDistance);
+		GA.API.Design.NewEvent(evt_go + ":throws", totals.throws);
+		GA.API.Design.NewEvent(evt_go + ":water_used", totals.waterUsed);
+		GA.API.Design.NewEvent(evt_go + ":kills", totals.killedEnemies);
+		GA.API.Design.NewEvent(evt_go + ":coins", totals.pickedCoins);
+		GA.API.Design.NewEvent(evt_go + ":jumps", totals.jumps);
+		GA.API.Design.NewEvent(evt_go + ":score", totals.score);
+		GA.API.Design.NewEvent(evt_go + ":distance", totals.coveredDistance);
 	}
 
 	public void NewReward(string id, int coins)
 	{
-		GA.API.Design.NewEvent(id, (float) coins);
+		GA.API.Design.NewEvent(id, coins);
 	}
 
 	public void NewReward(PromoDef promo)
 	{
-		GA.API.Design.NewEvent("promo:" + promo.id + ":" + promo.currency, (float) promo.amount);
+		GA.API.Design.NewEvent("promo:" + promo.id + ":" + promo.currency, promo.amount);
 	}
 
 	public void NewIAPInitiated(IAPDef p, string orderid, string paymentMethod)
@@ -257,7 +257,7 @@ public class AnalyticsSupportGA : AnalyticsSupport
 	
 	public void NewPurchase(string id, int amount)
 	{
-		GA.API.Design.NewEvent(id, (float) amount);
+		GA.API.Design.NewEvent(id, amount);
 	}
 
 	public void NewUse(string id)
