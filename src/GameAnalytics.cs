@@ -195,7 +195,7 @@ public class AnalyticsSupportGA : AnalyticsSupport
 		foreach (Hashtable error in errors)
 			GA_Queue.AddItem(error,GA_Submit.CategoryType.GA_Error, false);
 			
-		SettingsGA.Build = "1.123"; // Version of the game to display in GA web view
+		SettingsGA.Build = CurrentBuildTarget.version; // Version of the game to display in GA web view
 		SettingsGA.CustomUserID = true;
 		SettingsGA.SetCustomUserID(profile.id);
 	}

@@ -165,19 +165,19 @@ public class WaterBlob : MonoBehaviour {
 						if(jetHead) {
 							for(int sp=0; sp<SIDES; sp++) 
 							{
-								addTri(v0, v+((1+sp)%6), v+sp);
+								addTri(v0, v+((1+sp)%SIDES), v+sp);
 							}
 						} else {
 							for(int sp=0; sp<SIDES; sp++) 
 							{
-								addTri(v+sp-SIDES, v+((1+sp)%6), v+sp);
-								addTri(v+sp-SIDES, v+((1+sp)%6)-SIDES, v+((1+sp)%6));
+								addTri(v+sp-SIDES, v+((1+sp)%SIDES), v+sp);
+								addTri(v+sp-SIDES, v+((1+sp)%SIDES)-SIDES, v+((1+sp)%SIDES));
 							}
 						}
 
 						if(jetTail) {
 							for(int sp=0; sp<SIDES; sp++) {
-								addTri(v+sp, v+((1+sp)%6), v1);
+								addTri(v+sp, v+((1+sp)%SIDES), v1);
 							}
 							nextD = null;
 						}
