@@ -60,8 +60,7 @@ public class PaymentSupportIOS : PaymentSupport {
     IOSInAppPurchaseManager.instance.OnStoreKitInitComplete = (res) => {
       DebugOnly.Format("IOS Store Initialized - updating {0} products", IOSInAppPurchaseManager.instance.products.Count);
 
-      List<IOSProductTemplate> apple_ios_list = IOSInAppPurchaseManager.instance.products;
-      foreach (IOSProductTemplate p in apple_ios_list) {
+      foreach (IOSProductTemplate p in IOSInAppPurchaseManager.instance.products) {
         IAPDef prod;
 
         if (!items.TryGetValue(p.id, out prod)) {
