@@ -65,18 +65,17 @@ public class WaterBlob : MonoBehaviour {
 					
 					if(nextD.isPuddle) {
 						// Puddle effect
-						float fh = flr;
 						float r = 0.05f + 0.7f * ds;
 						int v0 = _vertCnt;
 						
-						delta.Set(nextD.transform.position.x, fh + 0.05f, nextD.transform.position.z);
+						delta.Set(nextD.transform.position.x, flr + 0.05f, nextD.transform.position.z);
 						setVert(delta);
 						
 						int v = _vertCnt;
 						for(int sp=0; sp<PUDDLE_SIDES; sp++) {
 							float dm = r + r * Mathf.Sin(i + Time.time + sp + r) * 0.15f;
 							float th = sp*2*Mathf.PI/PUDDLE_SIDES;
-							delta.Set(nextD.transform.position.x + dm * Mathf.Cos(th), fh, 
+							delta.Set(nextD.transform.position.x + dm * Mathf.Cos(th), flr, 
 								nextD.transform.position.z + dm * Mathf.Sin(th));
 							setVert(delta);
 						}
