@@ -187,7 +187,7 @@ namespace UnityEngine {
 
   public static class Application {
     public delegate void LogCallback(string condition, string stackTrace, LogType type);
-    static LogCallback _logCallback;
+    internal static LogCallback logCallback;
 
     /// <summary>Read from the UNITY_PLATFORM setting; unset, the editor.</summary>
     public static RuntimePlatform platform {
@@ -201,21 +201,19 @@ namespace UnityEngine {
     public static int targetFrameRate = -1;
 
     public static void RegisterLogCallback(LogCallback handler) {
-      _logCallback = handler;
+      logCallback = handler;
     }
 
     public static void OpenURL(string url) {
       Console.WriteLine("OpenURL: " + url + " (nothing is opened)");
     }
-
-    internal static void Log(object message, LogType type) {
-      Console.WriteLine(type == LogType.Log ? message : type + ": " + message);
-      if (_logCallback != null) _logCallback(message + "", new System.Diagnostics.StackTrace(2).ToString(), type);
-    }
   }
 
   public static class Debug {
-    public static void Log(object message) { Application.Log(message, LogType.Log); }
+    public static void Log(object message) {
+      Console.WriteLine(message);
+      if (Application.logCallback != null) Application.logCallback(message + "", new System.Diagnostics.StackTrace(1).ToString(), LogType.Log);
+    }
   }
 
   public static class SystemInfo {
